@@ -90,7 +90,7 @@ namespace SqlCeRepairTools
             WebClient webClient = new WebClient();
             webClient.DownloadFileCompleted += Completed;
             webClient.DownloadProgressChanged += ProgressChanged;
-            webClient.DownloadFileAsync(new Uri(@"https://downloads.example/SSCERuntime_x64-RUS.exe"), Application.StartupPath + "\\SSCERuntime_x64-RUS.exe");
+            webClient.DownloadFileAsync(new Uri(Properties.Settings.Default.DownloadUrl + "SSCERuntime_x64-RUS.exe"), Application.StartupPath + "\\SSCERuntime_x64-RUS.exe");
 
         }
         public void download86() 
@@ -99,7 +99,7 @@ namespace SqlCeRepairTools
             WebClient webClient = new WebClient();
             webClient.DownloadFileCompleted += Completed;
             webClient.DownloadProgressChanged += ProgressChanged;
-            webClient.DownloadFileAsync(new Uri(@"https://downloads.example/SSCERuntime_x86-RUS.exe"), Application.StartupPath + "\\SSCERuntime_x86-RUS.exe");
+            webClient.DownloadFileAsync(new Uri(Properties.Settings.Default.DownloadUrl + "SSCERuntime_x86-RUS.exe"), Application.StartupPath + "\\SSCERuntime_x86-RUS.exe");
         }
 
         public void install64() 
@@ -168,9 +168,9 @@ namespace SqlCeRepairTools
         }
         public void Repa()
         {
-            if (File.Exists(Application.StartupPath + "\\" + db.Text + dbform.Text))
+            if (File.Exists(db.Text + dbform.Text))
             {
-                File.Delete(Application.StartupPath + "\\" + db.Text + ".log");
+                File.Delete(db.Text + ".log");
                 logbox.Text = "";
                 SqlCeEngine engine = new SqlCeEngine("Data source = " + db.Text + dbform.Text);
                 engine.Repair(null, RepairOption.RecoverCorruptedRows);
@@ -178,19 +178,19 @@ namespace SqlCeRepairTools
                 if (!result)
                 {
                     logbox.Text = "База данных" + db.Text + dbform.Text + " восстановлена \n";
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + db.Text + ".log"));
+                    logbox.AppendText(File.ReadAllText(db.Text + ".log"));
                     engine.Dispose();
                     repdel.Enabled = true;
                 }
                 if (result)
                 {
                     logbox.AppendText("База данных " + db.Text + dbform.Text + " исправна! \n");
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + db.Text + ".log"));
+                    logbox.AppendText(File.ReadAllText(db.Text + ".log"));
                     engine.Dispose(); repdel.Enabled = false;
                     ClearCorruptedData();
                 }
              }
-            if (!File.Exists(Application.StartupPath + "\\" + db.Text + dbform.Text))
+            if (!File.Exists(db.Text + dbform.Text))
             {
                 logbox.Text = "DB " + db.Text + dbform.Text + " NOT FOUND!";
             }
@@ -361,9 +361,9 @@ namespace SqlCeRepairTools
 
         public void Repadelete()
         {
-            if (File.Exists(Application.StartupPath + "\\" + db.Text + dbform.Text))
+            if (File.Exists(db.Text + dbform.Text))
             {
-                File.Delete(Application.StartupPath + "\\" + db.Text + ".log");
+                File.Delete(db.Text + ".log");
                 logbox.Text = "";
                 SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + db.Text + dbform.Text);
                 bool Autoresult = Autoengine.Verify();
@@ -381,7 +381,7 @@ namespace SqlCeRepairTools
                     ClearCorruptedData(); //Удаление записей потерявших консистентность
                 }
             }
-            if (!File.Exists(Application.StartupPath + "\\" + db.Text + dbform.Text))
+            if (!File.Exists(db.Text + dbform.Text))
             {
                 logbox.Text = "DB " + db.Text + dbform.Text + " NOT FOUND!";
             }
