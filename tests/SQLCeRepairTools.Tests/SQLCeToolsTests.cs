@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Mono.Data.Sqlite;
-using SqlCeRepairTools;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
