@@ -177,7 +177,7 @@ namespace SqlCeRepairTools
                 bool result = engine.Verify();
                 if (!result)
                 {
-                    logbox.Text = "База данных" + db.Text + dbform.Text + " восстановлена \n";
+                    logbox.Text = "База данных" + db.Text + dbform.Text + " НЕИСПРАВНА! \n" + "Используйте Repair Delete для восстановления работы БД\n\n";
                     logbox.AppendText(File.ReadAllText(db.Text + ".log"));
                     engine.Dispose();
                     repdel.Enabled = true;
@@ -200,7 +200,7 @@ namespace SqlCeRepairTools
             if (File.Exists(Application.StartupPath + "\\" + searchbox.Text))
             {
                 string dbase = searchbox.Text; string newdb = dbase.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + newdb); logbox.Text = "";
-                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + searchbox.Text);
+                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 Autoengine.Repair(null, RepairOption.RecoverCorruptedRows);
                 bool Autoresult = Autoengine.Verify();
                 if (!Autoresult)
@@ -225,7 +225,7 @@ namespace SqlCeRepairTools
             if (File.Exists(Application.StartupPath + "\\" + searchbox.Text))
             {
                 string dbase = searchbox.Text; string newdb = dbase.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + newdb); logbox.Text = "";
-                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + searchbox.Text);
+                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 bool Autoresult = Autoengine.Verify();
                 if (!Autoresult)
                 {
@@ -335,7 +335,7 @@ namespace SqlCeRepairTools
 
                 File.Delete(Application.StartupPath + "\\" + searchbox.Text + ".log");
                 logbox.Text = "";
-                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + searchbox.Text);
+                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 bool Autoresult = Autoengine.Verify();
                 if (Autoresult)
                 {
@@ -430,7 +430,7 @@ namespace SqlCeRepairTools
             {
                 //База через выбор
                 //Подключение
-                SqlCeConnection connection = new SqlCeConnection("Data source = " + searchbox.Text);
+                SqlCeConnection connection = new SqlCeConnection("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 connection.Open();
                 //Запрос на удаление
                 string cmdstring = "DELETE FROM[FrontEntities] WHERE xml NOT LIKE '<r%' OR xml NOT LIKE '%/r>'";

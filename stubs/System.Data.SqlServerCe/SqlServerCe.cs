@@ -52,10 +52,10 @@ namespace System.Data.SqlServerCe
         internal readonly string DataSource;
         internal readonly SqliteConnection Connection;
 
-        // "Data source = <path>"
+        // "Data source = <path>", with the Windows separators the engine takes
         public SqlCeConnection(string connectionString)
         {
-            DataSource = connectionString.Substring(connectionString.IndexOf('=') + 1).Trim();
+            DataSource = connectionString.Substring(connectionString.IndexOf('=') + 1).Trim().Replace('\\', Path.DirectorySeparatorChar);
             Connection = new SqliteConnection("Data Source=" + DataSource);
         }
 

@@ -33,6 +33,7 @@ namespace SqlCeRepairTools.Tests
         public void Dispose()
         {
             form?.Dispose();
+            Directory.SetCurrentDirectory(Folder);
         }
 
         void Open()
@@ -46,7 +47,7 @@ namespace SqlCeRepairTools.Tests
 
         string Log => Get<RichTextBox>("logbox").Text;
 
-        // auto: a name beside the program; manual: a full path as ВЫБРАТЬ gives it
+        // auto: a name beside the program, chosen while the working folder is another; manual: a full path as ВЫБРАТЬ gives it
         string Choose(bool manual, string name)
         {
             if (manual)
@@ -54,7 +55,7 @@ namespace SqlCeRepairTools.Tests
                 Get<RadioButton>("manual").PerformClick();
                 Get<TextBox>("db").Text = Path.Combine(Outside, name);
             }
-            else { Get<ComboBox>("searchbox").Text = name + ".sdf"; }
+            else { Get<ComboBox>("searchbox").Text = name + ".sdf"; Directory.SetCurrentDirectory(Outside); }
             return Path.Combine(manual ? Outside : Folder, name + ".sdf");
         }
 
@@ -176,6 +177,17 @@ namespace SqlCeRepairTools.Tests
             Get<Button>("repairs").PerformClick();
             Assert.Contains("ok\n\nУдаление неконсистентных записей выполнено!", Log);
             Assert.Equal("ok <r>a</r> <r>b</r>", Content(path));
+
+            // rows that break a CHECK constraint stay after Repair Recovery
+            File.Delete(path);
+            using (var connection = new SqliteConnection("Data Source=" + path))
+            {
+                connection.Open();
+                new SqliteCommand("PRAGMA ignore_check_constraints = 1; CREATE TABLE FrontEntities(xml TEXT CHECK(xml LIKE '<r%')); INSERT INTO FrontEntities VALUES ('junk</r>');", connection).ExecuteNonQuery();
+            }
+            Get<Button>("repairs").PerformClick();
+            Assert.Contains("bad.sdf НЕИСПРАВНА!", Log);
+            Assert.True(Get<Button>("repdel").Enabled);
         }
 
         [Theory]
