@@ -199,21 +199,21 @@ namespace SqlCeRepairTools
         {
             if (File.Exists(Application.StartupPath + "\\" + searchbox.Text))
             {
-                string dbase = searchbox.Text; string newdb = dbase.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + newdb); logbox.Text = "";
+                string logfile = searchbox.Text.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + logfile); logbox.Text = "";
                 SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 Autoengine.Repair(null, RepairOption.RecoverCorruptedRows);
                 bool Autoresult = Autoengine.Verify();
                 if (!Autoresult)
                 {
                     logbox.Text = "База данных" + searchbox.Text + " НЕИСПРАВНА! \n" + "Используйте Repair Delete для восстановления работы БД\n\n";
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + newdb));
+                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + logfile));
                     Autoengine.Dispose();
                     repdel.Enabled = true;
                 }
                 if (Autoresult)
                 {
                     logbox.AppendText("База данных " + searchbox.Text + " ВОССТАНОВЛЕНА! \n");
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + newdb));
+                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + logfile));
                     Autoengine.Dispose(); repdel.Enabled = false;
                     ClearCorruptedData();
                 }
@@ -224,20 +224,20 @@ namespace SqlCeRepairTools
         {
             if (File.Exists(Application.StartupPath + "\\" + searchbox.Text))
             {
-                string dbase = searchbox.Text; string newdb = dbase.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + newdb); logbox.Text = "";
+                string logfile = searchbox.Text.Replace(".sdf", ".log"); File.Delete(Application.StartupPath + "\\" + logfile); logbox.Text = "";
                 SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + Application.StartupPath + "\\" + searchbox.Text);
                 bool Autoresult = Autoengine.Verify();
                 if (!Autoresult)
                 {
                     logbox.AppendText("База данных " + searchbox.Text + " НЕИСПРАВНА! " + "требуется восстановление, выберите REPAIR RECOVERY в главном окне программы. \n\n");
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + newdb));
+                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + logfile));
                     repairs.Enabled = true; repdel.Enabled = true;
                     Autoengine.Dispose();
                 }
                 if (Autoresult)
                 {
                     logbox.AppendText("База данных " + searchbox.Text + " ИСПРАВНА! " + "Восстановление не требуется \n\n");
-                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + newdb));
+                    logbox.AppendText(File.ReadAllText(Application.StartupPath + "\\" + logfile));
                     repairs.Enabled = false; repdel.Enabled = false;
                     Autoengine.Dispose();
                 }
