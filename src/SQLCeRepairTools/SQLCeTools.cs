@@ -365,19 +365,19 @@ namespace SqlCeRepairTools
             {
                 File.Delete(db.Text + ".log");
                 logbox.Text = "";
-                SqlCeEngine Autoengine = new SqlCeEngine("Data source = " + db.Text + dbform.Text);
-                bool Autoresult = Autoengine.Verify();
-                if (Autoresult)
+                SqlCeEngine engine = new SqlCeEngine("Data source = " + db.Text + dbform.Text);
+                bool result = engine.Verify();
+                if (result)
                 {
                     logbox.AppendText("База данных " + db.Text + dbform.Text + " исправна! \n");
-                    Autoengine.Dispose();
+                    engine.Dispose();
                 }    
-                if (!Autoresult)
+                if (!result)
                 {
 
                     logbox.Text = "База данных " + db.Text + dbform.Text + " восстановлена \n";
-                    Autoengine.Repair(null, RepairOption.DeleteCorruptedRows);
-                    Autoengine.Dispose();
+                    engine.Repair(null, RepairOption.DeleteCorruptedRows);
+                    engine.Dispose();
                     ClearCorruptedData(); //Удаление записей потерявших консистентность
                 }
             }
